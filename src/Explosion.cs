@@ -36,8 +36,8 @@ public class Explosion : MonoBehaviour {
 		}
 		renderables[current].enabled = true;
 		time -= Time.deltaTime;
-		// A clone destroys itself when the first frame interval ends, so only the first renderer
-		// is ever shown.
+		// When a frame interval ends the clone moves on to the next renderer, and destroys itself
+		// once the last one has been shown.
 		if (time < 0)
 		{
 			time = perFrame;
@@ -50,7 +50,8 @@ public class Explosion : MonoBehaviour {
 				r.enabled = false;
 			}
 			
-			Destroy(gameObject);
+			if (current == 0)
+				Destroy(gameObject);
 		}
 	}
 }

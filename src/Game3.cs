@@ -137,8 +137,8 @@ public class Game3 : GameBase
 				{
 					command.go = true;
 					// A command counts as unfinished while it still has spawns alive or is in
-					// Waiting, Burst or Interval. Setting go every frame is harmless.
-					if (command.spawns.Count > 0 || command.state == SeekerCommand.States.Waiting || command.state == SeekerCommand.States.Burst || command.state == SeekerCommand.States.Interval)
+					// Idle, Burst or Interval. Setting go every frame is harmless.
+					if (command.spawns.Count > 0 || command.state == SeekerCommand.States.Idle || command.state == SeekerCommand.States.Burst || command.state == SeekerCommand.States.Interval)
 					{
 						everythingIsDone = false;
 					}
