@@ -282,7 +282,7 @@ public static class Scenes
 		SeekerCommand command = Obj("SeekerCommand", At(-24, 4), root).AddComponent<SeekerCommand>();
 		command.prefab = Ball("Seeker", Vector3.zero, command.transform, false);
 		command.prefab.exactly = Game3AngryBall.OnKillDoWhat.Destroy;
-		command.prefab.accel = 3;
+		command.prefab.accel = 1;
 		command.prefab.clearDistance = 8;
 		command.targets = Array.ConvertAll(g3.players, p => p.gameObject);
 		command.enterDirection = Vector3.right;
