@@ -273,7 +273,7 @@ public static class Scenes
 		g3.pivotType = AnimationCurve.Linear(0, 0, 1, 1);
 		g3.pivotAmount = 90;
 		g3.walls = Walls(root);
-		g3.wallClearDistances = new float[] { 15, 15, 15, 15 };
+		g3.wallClearDistances = new float[] { 25, 25, 25, 25 };
 
 		g3.angryBall = Ball("AngryBall", Vector3.zero, root, true);
 		g3.angryBall.accel = 10;

@@ -4,14 +4,23 @@ using Xunit;
 public class TitleTests : SceneTest
 {
 	[Fact]
-	public void FireHeldOverOneSecondInTotalLoadsTheGame()
+	public void FireHeldOverOneSecondInTotalByPlayer0Or1LoadsTheGame()
 	{
 		Engine.Load("ATitle");
-		Frames(30, "0:Fire");
+		Frames(25, "0:Fire");
 		Frames(10);
 		Frames(20, "1:Fire");
 		Assert.DoesNotContain("level: AGame", Printed);
-		Frames(2, "1:Fire");
+		Frames(6, "1:Fire");
+		Assert.Contains("level: AGame", Printed);
+	}
+
+	[Fact]
+	public void SystemVideoLoadsTheGameAtOnce()
+	{
+		Engine.Load("ATitle");
+		Frames(1);
+		Frames(1, "system:Video");
 		Assert.Contains("level: AGame", Printed);
 	}
 }
