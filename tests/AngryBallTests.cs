@@ -50,4 +50,16 @@ public class AngryBallTests : SceneTest
 		Assert.False(ship.gameObject.activeSelf);
 		Assert.False(PlayerInfo.instances[0].playing);
 	}
+
+	[Fact]
+	public void BulletsPushTheBall()
+	{
+		ToGame3();
+		Game3AngryBall ball = G3.angryBall;
+		ball.transform.position = new Vector3(0, 5, 0);
+		ball.rigidbody.velocity = Vector3.zero;
+		G3.players[0].bulletManager.CreateBullet(G3.players[0].gameObject, new Vector3(5, 5, 0), Quaternion.Euler(0, 0, 90), Vector3.zero);
+		Until(() => ball.rigidbody.velocity.x < -10, 20);
+		Assert.Contains("sound: Impact_Bang01", Printed);
+	}
 }

@@ -85,7 +85,7 @@ public abstract class SceneTest : IDisposable
 
 	protected static void Park(Game3Player ship)
 	{
-		ship.transform.position = new Vector3(9, -8, 0);
+		ship.transform.position = new Vector3(9, -6, 0);
 		ship.rigidbody.velocity = Vector3.zero;
 	}
 }
