@@ -18,6 +18,8 @@ public abstract class SceneTest : IDisposable
 	protected SceneTest()
 	{
 		Console.SetOut(output);
+		// The game's statics as a fresh start has them: no shake running.
+		CameraShake.time = CameraShake.shake = 0;
 		Engine.Reset();
 		Scenes.Register();
 	}
