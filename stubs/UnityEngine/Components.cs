@@ -92,7 +92,6 @@ namespace UnityEngine
 
 	public enum SendMessageOptions
 	{
-		RequireReceiver,
 		DontRequireReceiver,
 	}
 

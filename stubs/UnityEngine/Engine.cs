@@ -30,7 +30,7 @@ namespace UnityEngine
 
 	public static class Engine
 	{
-		public const float FrameTime = 0.02f;
+		const float FrameTime = 0.02f;
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static string pendingLevel;
@@ -81,38 +81,35 @@ namespace UnityEngine
 		/// One frame: Start where due, FixedUpdate, physics, Update, coroutines, LateUpdate, then
 		/// pending Destroy and LoadLevel.
 		/// </summary>
-		public static void Step(int frames = 1)
+		public static void Step()
 		{
-			for (int i = 0; i < frames; i++)
+			Time.deltaTime = FrameTime * Time.timeScale;
+			Time.time += Time.deltaTime;
+			if (!Application.isPlaying)
 			{
-				Time.deltaTime = FrameTime * Time.timeScale;
-				Time.time += Time.deltaTime;
-				if (!Application.isPlaying)
-				{
-					foreach (MonoBehaviour mb in Behaviours())
-					{
-						if (mb.onEnabled && mb.GetType().IsDefined(typeof(ExecuteInEditMode), true)) Call(mb, "Update");
-					}
-					continue;
-				}
 				foreach (MonoBehaviour mb in Behaviours())
 				{
-					if (mb.onEnabled && !mb.started)
-					{
-						mb.started = true;
-						Call(mb, "Start");
-					}
+					if (mb.onEnabled && mb.GetType().IsDefined(typeof(ExecuteInEditMode), true)) Call(mb, "Update");
 				}
-				Phase("FixedUpdate");
-				Physics.Step(Time.deltaTime);
-				Phase("Update");
-				foreach (var co in coroutines.ToArray())
-				{
-					if (!co.Key.gameObject.activeInHierarchy || !co.Value.MoveNext()) coroutines.Remove(co);
-				}
-				Phase("LateUpdate");
-				EndOfFrame();
+				return;
 			}
+			foreach (MonoBehaviour mb in Behaviours())
+			{
+				if (mb.onEnabled && !mb.started)
+				{
+					mb.started = true;
+					Call(mb, "Start");
+				}
+			}
+			Phase("FixedUpdate");
+			Physics.Step(Time.deltaTime);
+			Phase("Update");
+			foreach (var co in coroutines.ToArray())
+			{
+				if (!co.Key.gameObject.activeInHierarchy || !co.Value.MoveNext()) coroutines.Remove(co);
+			}
+			Phase("LateUpdate");
+			EndOfFrame();
 		}
 
 		static MonoBehaviour[] Behaviours() => objects.ToArray().SelectMany(go => go.components.OfType<MonoBehaviour>().ToArray()).ToArray();

@@ -9,7 +9,6 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
-		public bool isKinematic;
 	}
 
 	public abstract class Collider : Component
@@ -95,15 +94,15 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// The non-kinematic bodies moving into the contact (all non-kinematic ones if none is) share
-		/// the push out, and lose their velocity into it by reversing it.
+		/// The bodies moving into the contact (all of them if none is) share the push out, and
+		/// reverse their velocity into it.
 		/// </summary>
 		static void Separate(Rigidbody a, Rigidbody b, Vector3 normal, float depth)
 		{
 			if (depth <= 0) return;
 			var bodies = new List<(Rigidbody body, Vector3 n)>();
-			if (a != null && !a.isKinematic) bodies.Add((a, normal));
-			if (b != null && !b.isKinematic) bodies.Add((b, -normal));
+			if (a != null) bodies.Add((a, normal));
+			if (b != null) bodies.Add((b, -normal));
 			var moving = bodies.Where(x => Vector3.Dot(x.body.velocity, x.n) > 0).ToList();
 			if (moving.Count > 0) bodies = moving;
 			foreach (var (body, n) in bodies)
