@@ -240,8 +240,9 @@ public static class Scenes
 	static void BuildGame3(Game3 g3, BulletManager bullets)
 	{
 		Transform root = g3.transform;
-		Camera[] cams = { Cam("Game3Cam", At(0, 0, -20), root) };
-		g3.myCameras = new[] { cams[0], cams[0], cams[0] };
+		// One camera shows the whole arena, for either player and both.
+		Camera cam = Cam("Game3Cam", At(0, 0, -20), root);
+		g3.myCameras = new[] { cam, cam, cam };
 		g3.players = new Game3Player[4];
 		g3.spawnPoints = new Transform[4];
 		Transform[] pivots = new Transform[4];
@@ -319,7 +320,7 @@ public static class Scenes
 		light.amountY = 10;
 	}
 
-	/// <summary>A spawner facing down the screen, holding its inactive enemy template.</summary>
+	/// <summary>A spawner facing down the screen; returns the inactive enemy template it holds.</summary>
 	static GameObject Spawner(ShmupDoomTrack track, string kind, Vector3 position)
 	{
 		GameObject go = Obj(kind + "Spawner", position, track.transform);
