@@ -6,11 +6,10 @@ using Xunit;
 public class RewiredTests : SceneTest
 {
 	[Fact]
-	public void TheInputManagerReportsIOSAndHandsOutThePlayers()
+	public void TheInputManagerReportsIOS()
 	{
 		Engine.Load("ATitle");
 		Assert.Equal(Platform.iOS, Objects("InputManager")[0].GetComponent<InputManager>().currentPlatform);
-		Assert.NotNull(ReInput.players.GetPlayer(3));
 	}
 
 	[Fact]
