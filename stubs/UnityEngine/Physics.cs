@@ -60,15 +60,15 @@ namespace UnityEngine
 		internal static HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
 		const float Touch = 1e-3f;
 
-		static Collider[] Live() => Engine.objects.Where(go => go.activeInHierarchy).SelectMany(go => go.components.OfType<Collider>()).ToArray();
+		static T[] Live<T>() => Engine.objects.Where(go => go.activeInHierarchy).SelectMany(go => go.components.OfType<T>()).ToArray();
 
 		internal static void Step(float dt)
 		{
-			foreach (Rigidbody body in Engine.objects.Where(go => go.activeInHierarchy).SelectMany(go => go.components.OfType<Rigidbody>()).ToArray())
+			foreach (Rigidbody body in Live<Rigidbody>())
 			{
 				body.transform.position += body.velocity * dt;
 			}
-			Collider[] colliders = Live();
+			Collider[] colliders = Live<Collider>();
 			var touching = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < colliders.Length; i++)
 			{
@@ -79,9 +79,10 @@ namespace UnityEngine
 					if (ra == null && rb == null || !a.gameObject.activeInHierarchy || !b.gameObject.activeInHierarchy) continue;
 					Vector3 d = b.transform.position - a.transform.position, ha = a.half, hb = b.half;
 					float[] overlap = { ha.x + hb.x - System.Math.Abs(d.x), ha.y + hb.y - System.Math.Abs(d.y), ha.z + hb.z - System.Math.Abs(d.z) };
-					if (overlap.Min() < -Touch) continue;
+					float least = overlap.Min();
+					if (least < -Touch) continue;
 					touching.Add((a, b));
-					int axis = System.Array.IndexOf(overlap, overlap.Min());
+					int axis = System.Array.IndexOf(overlap, least);
 					var normal = new Vector3(axis == 0 ? 1 : 0, axis == 1 ? 1 : 0, axis == 2 ? 1 : 0);
 					if ((axis == 0 ? d.x : axis == 1 ? d.y : d.z) < 0) normal = -normal;
 					Separate(ra, rb, normal, overlap[axis]);
@@ -123,7 +124,7 @@ namespace UnityEngine
 			Vector3 dir = direction.normalized;
 			if (dir.sqrMagnitude == 0) return false;
 			float best = maxDistance;
-			foreach (Collider c in Live())
+			foreach (Collider c in Live<Collider>())
 			{
 				if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
 				Vector3 half = c.half + Vector3.one * radius, p = origin - c.transform.position;
