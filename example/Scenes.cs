@@ -27,6 +27,7 @@ public static class Scenes
 	{
 		var go = new GameObject(name);
 		go.transform.parent = parent;
+		go.transform.localRotation = Quaternion.identity;
 		go.transform.localPosition = position;
 		go.SetActive(active);
 		return go;

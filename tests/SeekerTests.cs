@@ -9,6 +9,8 @@ public class SeekerTests : SceneTest
 	{
 		ToGame3();
 		Game3Player ship = G3.players[0];
+		Assert.Equal(-1, ship.muzzle.up.x, 3);
+		Assert.Equal(1, G3.players[1].muzzle.up.x, 3);
 		Park(ship);
 		Transform[] ships = { ship.transform, G3.players[1].transform };
 		Press("2:Up");
