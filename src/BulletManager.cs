@@ -238,6 +238,8 @@ public class BulletManager : MonoBehaviour {
 
 					yield return null;
 
+					doPerFrame = collisionTestsPerFrame;
+
 				}
 
 			}

@@ -13,6 +13,7 @@ public class CameraShake : MonoBehaviour {
 	private Vector3 shakePos;	// The position the camera it being shook to
 	private Vector3 offset;		// How much the camera is being offset by due to the shake
 	private float shakeStep;	// The amount until the camera should next be shook
+	private Vector3 shookTo;	// Where the shake last put the camera
 
 	/// <summary>
 	/// Shake can be called many times in the same frame; while a shake is running, the stronger
@@ -38,6 +39,10 @@ public class CameraShake : MonoBehaviour {
 	}
 	
 	void LateUpdate () {
+		// Where the camera sits without the shake: last frame's offset comes off again, unless
+		// something else has moved the camera since.
+		Vector3 basePos = transform.position == shookTo ? transform.position - offset : transform.position;
+
 		// Visible height of the view at the camera's distance from z=0, so the shake scales with
 		// how much of the scene is on screen. This assumes the camera sits at negative z.
 		float fov = 2f*-transform.position.z*Mathf.Tan(camera.fieldOfView*0.5f*Mathf.Deg2Rad);
@@ -75,8 +80,9 @@ public class CameraShake : MonoBehaviour {
 			offset = Vector3.zero;		// Make the offset exactly zero
 		}
 
-		Vector3 newPos = transform.position + offset;	// Offset the new transform by the offset amount
+		Vector3 newPos = basePos + offset;	// Offset the base position by the offset amount
 		newPos.z = camera.transform.position.z;			// Only change the x-y of the camera, don't move the camera in/out
 		camera.transform.position = newPos;				// Set the camera's position to the new offset position
+		shookTo = camera.transform.position;
 	}
 }

@@ -16,7 +16,7 @@ public class PartyLight : MonoBehaviour {
         progressX = Mathf.Repeat(progressX, 1);
         progressY += Time.deltaTime * ySpeed;
         progressY = Mathf.Repeat(progressY, 1);
-        Quaternion rot = Quaternion.Euler(Mathf.Sin(2*Mathf.PI*progressX)*amountX, Mathf.Sin(Mathf.PI*progressY*amountY), 0);
+        Quaternion rot = Quaternion.Euler(Mathf.Sin(2*Mathf.PI*progressX)*amountX, Mathf.Sin(2*Mathf.PI*progressY)*amountY, 0);
         transform.localRotation = rot;
     }
 }

@@ -20,7 +20,7 @@ public class ShmupSinWave : MonoBehaviour
 		Vector3 futurePos = CalcPos( secondaryProgress );
 		futurePos -= cachedPos;
 
-		float angle = Mathf.Atan2( -futurePos.x, futurePos.y );
+		float angle = Mathf.Atan2( -futurePos.x, futurePos.y )*Mathf.Rad2Deg;
 		
 		transform.position = cachedPos;
 		transform.localRotation = Quaternion.Euler( 0, 0, angle );

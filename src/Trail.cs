@@ -176,8 +176,8 @@ public class Trail : MonoBehaviour
 			// widths[j] is an age from 0 to 1. It blends the width from startWidth to endWidth and
 			// is split half to each side. With the defaults, age 0.5 gives 40 total.
 			Vector3 outward = directions[j] * ( ( startWidth + widths[j] * ( endWidth - startWidth ) ) * 0.5f );
-			meshVertices[i * 2] = positions[j] - outward;
-			meshVertices[i * 2 + 1] = positions[j] + outward;
+			meshVertices[i * 2] = positions[j] - outward-transform.position;
+			meshVertices[i * 2 + 1] = positions[j] + outward-transform.position;
 			
 			float divisions = 1.0f/colours.Length;
 			// The age is split into colours.Length equal bands. With 5 colours, age 0.3 is halfway

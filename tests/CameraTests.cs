@@ -54,5 +54,12 @@ public class CameraTests : SceneTest
 		Assert.Equal(rest, Camera.main.transform.position);
 		CameraShake.Shake(0.1f, 0.2f);
 		Assert.Equal(0.1f, CameraShake.shake);
+		// With no transition placing the camera each frame, the shake still settles where it began.
+		TransitionCamera.instance.debug = true;
+		CameraShake.Shake(0.5f, 0.5f);
+		Frames(5);
+		Assert.NotEqual(rest, Camera.main.transform.position);
+		Frames(60);
+		Assert.True(Vector3.Distance(rest, Camera.main.transform.position) < 1e-3f);
 	}
 }

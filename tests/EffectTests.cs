@@ -31,23 +31,27 @@ public class EffectTests : SceneTest
 	[Fact]
 	public void ATrailFollowsItsTargetAndRecyclesSectionsOlderThanItsDuration()
 	{
+		var track = new GameObject("Track");
 		var holder = new GameObject("Ship");
+		holder.transform.parent = track.transform;
 		var trailObject = new GameObject("Trail");
 		trailObject.transform.parent = holder.transform;
 		Trail trail = trailObject.AddComponent<Trail>();
 		trail.trackThis = holder.transform;
 		for (int frame = 0; frame < 100; frame++)
 		{
-			holder.transform.position += Vector3.right * 0.5f;
+			track.transform.position += Vector3.right * 0.5f;
 			Frames(1);
 		}
-		Assert.Null(trailObject.transform.parent);
+		// The trail moved up to the track, which carries it along; its vertices stay relative to it.
+		Assert.Same(track.transform, trailObject.transform.parent);
+		Vector3 origin = trailObject.transform.position;
 		Vector3[] v = trailObject.GetComponent<MeshFilter>().mesh.vertices;
-		Assert.Equal(holder.transform.position, (v[0] + v[1]) * 0.5f);
+		Assert.Equal(holder.transform.position, origin + (v[0] + v[1]) * 0.5f);
 		Assert.Equal(v[0].x, v[1].x, 3);
 		for (int i = 0; i < v.Length; i += 2)
 		{
-			Assert.InRange((v[i].x + v[i + 1].x) * 0.5f, 50 - 0.5f * 50 * trail.duration - 1, 50);
+			Assert.InRange(origin.x + (v[i].x + v[i + 1].x) * 0.5f, 50 - 0.5f * 50 * trail.duration - 1, 50);
 		}
 	}
 
@@ -58,11 +62,14 @@ public class EffectTests : SceneTest
 		PartyLight light = go.AddComponent<PartyLight>();
 		light.xSpeed = 0.5f;
 		light.amountX = 10;
+		light.ySpeed = 0.5f;
+		light.amountY = 20;
 		ShmupRotator rotator = new GameObject("Enemy").AddComponent<ShmupRotator>();
 		rotator.rotateHow = new Vector3(0, 0, 180);
 		Frames(25);
-		Vector3 up = go.transform.localRotation * Vector3.up;
-		Assert.Equal(Mathf.Sin(10 * Mathf.Deg2Rad), up.z, 3);
+		Vector3 up = go.transform.localRotation * Vector3.up, right = go.transform.localRotation * Vector3.right;
+		Assert.Equal(Mathf.Sin(10 * Mathf.Deg2Rad) * System.Math.Cos(20 * Mathf.Deg2Rad), up.z, 3);
+		Assert.Equal(-Mathf.Sin(20 * Mathf.Deg2Rad), right.z, 3);
 		Assert.True(Vector3.Distance(Vector3.up, rotator.transform.localRotation * Vector3.right) < 1e-3f);
 		Frames(75);
 		Assert.True(Vector3.Distance(Vector3.up, go.transform.localRotation * Vector3.up) < 1e-3f);

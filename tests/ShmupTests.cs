@@ -81,13 +81,18 @@ public class ShmupTests : SceneTest
 		Transform sineSpawner = Spawner(0).transform, squareSpawner = Spawner(1).transform;
 		sine.transform.parent = sineSpawner;
 		square.transform.parent = squareSpawner;
+		sine.GetComponent<ShmupRotator>().enabled = false;
 		Frames(25);
 		ShmupSinWave wave = sine.GetComponent<ShmupSinWave>();
 		Vector3 expected = sineSpawner.position + sineSpawner.up * (wave.progress * wave.wavelength) + sineSpawner.right * (Mathf.Sin(wave.progress * Mathf.Deg2Rad) * wave.magnitude);
 		Assert.True(Vector3.Distance(expected, sine.transform.position) < 1e-3f);
 		// Progress 3 ends the first leg (right by magnitude); 6 is one unit into the third (left at the top).
 		Assert.True(Vector3.Distance(squareSpawner.position + squareSpawner.right * 3, square.transform.position) < 1e-3f);
-		Frames(25);
+		// The sine enemy faces where it will be speed*0.1 progress on: five frames at speed 60.
+		Vector3 heading = sine.transform.localRotation * Vector3.up, from = sine.transform.position;
+		Frames(5);
+		Assert.True(Vector3.Distance(heading, (sine.transform.position - from).normalized) < 1e-3f);
+		Frames(20);
 		Assert.True(Vector3.Distance(squareSpawner.position + squareSpawner.right * 2 + squareSpawner.up * 2, square.transform.position) < 1e-3f);
 		Assert.True(Vector3.Distance(Vector3.up, square.transform.localRotation * Vector3.right) < 1e-3f);
 	}

@@ -18,6 +18,7 @@ namespace UnityEngine
 		public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
 	}
 
+#pragma warning disable CS0660, CS0661 // == compares the fields; Equals stays the default, which does too
 	public struct Vector3
 	{
 		public float x, y, z;
@@ -47,9 +48,12 @@ namespace UnityEngine
 		public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
 		public static Vector3 operator *(float d, Vector3 a) => a * d;
 		public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
+		public static bool operator ==(Vector3 a, Vector3 b) => a.x == b.x && a.y == b.y && a.z == b.z;
+		public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
 
 		public override string ToString() => string.Format("({0:F2}, {1:F2}, {2:F2})", x, y, z);
 	}
+#pragma warning restore CS0660, CS0661
 
 	public struct Vector4
 	{
