@@ -105,9 +105,8 @@ public class TransitionCamera : MonoBehaviour
         to = inTo;
         progressPos = 0.0f;
         progressFOV = 0.0f;
-        // 0.017453292 is π/180. Frustum height at z = 0 is 2*dist*tan(fov/2). For example, z -10
-        // and fov 60 give 11.55.
-        heightMatch = 2.0f * -from.transform.position.z *  Mathf.Tan( from.fieldOfView * 0.5f * 0.017453292f) ;
+        // Frustum height at z = 0 is 2*dist*tan(fov/2). For example, z -10 and fov 60 give 11.55.
+        heightMatch = 2.0f * -from.transform.position.z *  Mathf.Tan( from.fieldOfView * 0.5f * Mathf.Deg2Rad) ;
         matchFOVtoPos = false;
 	}
 	
@@ -130,7 +129,7 @@ public class TransitionCamera : MonoBehaviour
         to = inTo;
         progressPos = 0.0f;
         progressFOV = 0.0f;
-        heightMatch = 2.0f * -from.transform.position.z *  Mathf.Tan( from.fieldOfView * 0.5f * 0.017453292f) ;                
+        heightMatch = 2.0f * -from.transform.position.z *  Mathf.Tan( from.fieldOfView * 0.5f * Mathf.Deg2Rad) ;                
         matchFOVtoPos = false;
     }
 	
@@ -158,7 +157,7 @@ public class TransitionCamera : MonoBehaviour
    		to = inTo;
    		progressPos = 0.0f;
     	progressFOV = 0.0f;
-    	heightMatch = 2.0f * -from.transform.position.z * Mathf.Tan( from.fieldOfView * 0.5f * 0.017453292f) ;                
+    	heightMatch = 2.0f * -from.transform.position.z * Mathf.Tan( from.fieldOfView * 0.5f * Mathf.Deg2Rad) ;                
     	matchFOVtoPos = matchFOV;
 	}
 	
@@ -189,7 +188,7 @@ public class TransitionCamera : MonoBehaviour
    		to = inTo;
    		progressPos = 0.0f;
     	progressFOV = 0.0f;
-    	heightMatch = 2.0f * -from.transform.position.z * Mathf.Tan( from.fieldOfView * 0.5f * 0.017453292f) ;        
+    	heightMatch = 2.0f * -from.transform.position.z * Mathf.Tan( from.fieldOfView * 0.5f * Mathf.Deg2Rad) ;        
    		matchFOVtoPos = matchFOV;
     }
 }
