@@ -6,9 +6,9 @@ using Rewired;
 
 public class TitleLogic : MonoBehaviour 
 {
-	Rewired.Player controls0;
-	Rewired.Player controls1;
-	Rewired.Player controls2;
+	Rewired.Player systemControls;
+	Rewired.Player player0Controls;
+	Rewired.Player player1Controls;
 	
 	private float fireTimer;
 	
@@ -16,20 +16,20 @@ public class TitleLogic : MonoBehaviour
 	{
 		fireTimer = 0;
 		
-		controls0 = ReInput.players.GetSystemPlayer();
-		controls1 = ReInput.players.GetPlayer(0);
-		controls2 = ReInput.players.GetPlayer(1);
+		systemControls = ReInput.players.GetSystemPlayer();
+		player0Controls = ReInput.players.GetPlayer(0);
+		player1Controls = ReInput.players.GetPlayer(1);
 	}
 	
 	void Update()
 	{
 		// The system player's Video button starts the game at once, with no hold.
-		if ( controls0.GetButton("Video"))
+		if ( systemControls.GetButton("Video"))
 		{
 			Application.LoadLevel("AGame");
 		}
 		
-		if ( controls1.GetButton("Fire"))
+		if ( player0Controls.GetButton("Fire"))
 		{
 			// Both players share fireTimer and it is never reset. Any total of more than a second
 			// of Fire held starts the game.
@@ -40,7 +40,7 @@ public class TitleLogic : MonoBehaviour
 			}
 		}		
 		
-		if ( controls2.GetButton("Fire"))
+		if ( player1Controls.GetButton("Fire"))
 		{
 			fireTimer += Time.deltaTime;
 			if ( fireTimer > 1.0f )
