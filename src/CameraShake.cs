@@ -45,7 +45,7 @@ public class CameraShake : MonoBehaviour {
 
 		// Visible height of the view at the camera's distance from z=0, so the shake scales with
 		// how much of the scene is on screen. This assumes the camera sits at negative z.
-		float fov = 2f*-transform.position.z*Mathf.Tan(camera.fieldOfView*0.5f*Mathf.Deg2Rad);
+		float viewHeight = 2f*-transform.position.z*Mathf.Tan(camera.fieldOfView*0.5f*Mathf.Deg2Rad);
 
 		// Time is clamped at zero, so the shake amplitude below (which is multiplied by time)
 		// fades to nothing as the shake runs out.
@@ -61,8 +61,8 @@ public class CameraShake : MonoBehaviour {
 			if(shakeStep < 0)							// When the shake step is less than zero, change the position of the camera
 			{
 				Vector2 randomPoint = Random.insideUnitCircle;
-				shakePos.x = randomPoint.x*shakeAmount.x*fov * shake * time;		// Make the shake position be a random point in the allowed directions
-				shakePos.y = randomPoint.y*shakeAmount.y*fov * shake * time;		// Make the shake position be a random point in the allowed directions
+				shakePos.x = randomPoint.x*shakeAmount.x*viewHeight * shake * time;		// Make the shake position be a random point in the allowed directions
+				shakePos.y = randomPoint.y*shakeAmount.y*viewHeight * shake * time;		// Make the shake position be a random point in the allowed directions
 				// A larger shake means a shorter gap between new targets. With frequency 0.1 and
 				// shake 0.5, a new point is picked every 0.05s. A shake of 1 or more picks a new
 				// point every frame.
