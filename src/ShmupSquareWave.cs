@@ -25,16 +25,16 @@ public class ShmupSquareWave : MonoBehaviour
 		
 		// One cycle covers 4*magnitude + 2*wavelength of progress. With the defaults that is 20 +
 		// 10 = 30.
-		float waveLendth = magnitude*4+wavelength*2;
+		float cycleLength = magnitude*4+wavelength*2;
 		
 		float mod;
 		float part;
 		// part counts whole cycles, and each one lifts the path by 2*wavelength. For example,
 		// progress 70 with cycle 30 gives mod 10, part 2 and a base y of 20.
-		if ( inProgress > waveLendth )
+		if ( inProgress > cycleLength )
 		{
-			mod = inProgress % waveLendth;
-			part = ( inProgress-mod )/ waveLendth;	
+			mod = inProgress % cycleLength;
+			part = ( inProgress-mod )/ cycleLength;	
 		}
 		else
 		{
