@@ -63,7 +63,7 @@ public class Trail : MonoBehaviour
 	private int current;
 	private Vector3[] positions;
 	private Vector3[] directions;
-	private float[] widths;
+	private float[] ages;
 
 	/// <summary>
 	/// Track the last recorded position and direction
@@ -102,7 +102,7 @@ public class Trail : MonoBehaviour
 		// For example, 15 sections give 16 cross-sections and 32 vertices.
 		positions = new Vector3[sections + 1];
 		directions = new Vector3[sections + 1];
-		widths = new float[sections + 1];
+		ages = new float[sections + 1];
 
 		// arrays
 		meshVertices = new Vector3[vertexCount];
@@ -173,9 +173,9 @@ public class Trail : MonoBehaviour
 		// first half of the array
 		for( j = current; j > -1; j-- ) 
 		{
-			// widths[j] is an age from 0 to 1. It blends the width from startWidth to endWidth and
+			// ages[j] runs from 0 to 1. It blends the width from startWidth to endWidth and
 			// is split half to each side. With the defaults, age 0.5 gives 40 total.
-			Vector3 outward = directions[j] * ( ( startWidth + widths[j] * ( endWidth - startWidth ) ) * 0.5f );
+			Vector3 outward = directions[j] * ( ( startWidth + ages[j] * ( endWidth - startWidth ) ) * 0.5f );
 			meshVertices[i * 2] = positions[j] - outward-transform.position;
 			meshVertices[i * 2 + 1] = positions[j] + outward-transform.position;
 			
@@ -183,8 +183,8 @@ public class Trail : MonoBehaviour
 			// The age is split into colours.Length equal bands. With 5 colours, age 0.3 is halfway
 			// between colours[1] and colours[2]. The last band holds the final colour without
 			// blending.
-			float interp = (widths[j]%divisions)/divisions;
-			int colour0 = (int)(widths[j]/divisions);
+			float interp = (ages[j]%divisions)/divisions;
+			int colour0 = (int)(ages[j]/divisions);
 			int colour1 = colour0+1;
 			if ( colour0 > colours.Length-1 || colour1 > colours.Length-1 )
 			{
@@ -200,13 +200,13 @@ public class Trail : MonoBehaviour
 		// ... other half of the array
 		for( j = positions.Length - 1; j > current; j-- ) 
 		{
-			Vector3 outward = directions[j] * ( ( startWidth + widths[j] * ( endWidth - startWidth ) ) * 0.5f );
+			Vector3 outward = directions[j] * ( ( startWidth + ages[j] * ( endWidth - startWidth ) ) * 0.5f );
 			meshVertices[i * 2] = positions[j] - outward-transform.position; // nasty
 			meshVertices[i * 2 + 1] = positions[j] + outward-transform.position;
 			
 			float divisions = 1.0f/colours.Length;
-			float interp = (widths[j]%divisions)/divisions;
-			int colour0 = (int)(widths[j]/divisions);
+			float interp = (ages[j]%divisions)/divisions;
+			int colour0 = (int)(ages[j]/divisions);
 			int colour1 = colour0+1;
 			if ( colour0 > colours.Length-1 || colour1 > colours.Length-1 )
 			{
@@ -269,7 +269,7 @@ public class Trail : MonoBehaviour
 			directions[i] = dir;
 			// All cross-sections start at one point with staggered ages (1, 15/16 … 1/16 for 15
 			// sections), so they expire one at a time.
-			widths[i] = 1.0f - ( float)i/( float)positions.Length;
+			ages[i] = 1.0f - ( float)i/( float)positions.Length;
 		}
 
 		// An identity transform lets the stored world positions serve as vertex positions.
@@ -313,15 +313,15 @@ public class Trail : MonoBehaviour
 
 		// process the trail blocks
 		int updateAmount = 0;
-		for( int i = 0; i < widths.Length; i++ ) 
+		for( int i = 0; i < ages.Length; i++ ) 
 		{
 			// slide them down
-			widths[i] += Time.deltaTime*( 1.0f/duration );
+			ages[i] += Time.deltaTime*( 1.0f/duration );
 
 			// if any reach the end they reuse the same section
-			if( widths[i] > 1.0f ) 
+			if( ages[i] > 1.0f ) 
 			{
-				widths[i]--;
+				ages[i]--;
 				// Counts expired sections. Each one advances current once below and is overwritten
 				// with the newest point.
 				updateAmount++;
@@ -349,7 +349,7 @@ public class Trail : MonoBehaviour
 
 				positions[current] = pos;
 				directions[current] = dir;
-				widths[current] = 0.0f;
+				ages[current] = 0.0f;
 				UpdateVertices();
 			}
 		}
