@@ -136,12 +136,12 @@ public class SeekerCommand : MonoBehaviour
     private void Launch()
     {
         validTargets.Clear();
-        foreach(var go in targets)
+        foreach(var target in targets)
         {
-            if (go == null) continue;
-            if (go.activeSelf)
+            if (target == null) continue;
+            if (target.activeSelf)
             {
-                validTargets.Add(go);
+                validTargets.Add(target);
             }
         }
 
@@ -160,8 +160,8 @@ public class SeekerCommand : MonoBehaviour
 
         count--;
         int randomTarget = UnityEngine.Random.Range(0, validTargets.Count);
-        GameObject go2 = Instantiate(prefab.gameObject, transform.position, Quaternion.identity) as GameObject;
-        Game3AngryBall ball = go2.GetComponent<Game3AngryBall>();
+        GameObject spawn = Instantiate(prefab.gameObject, transform.position, Quaternion.identity) as GameObject;
+        Game3AngryBall ball = spawn.GetComponent<Game3AngryBall>();
         ball.seekThis = validTargets[randomTarget].transform;
         // Entry and exit each get their own random turn about Z. With min -30 and max 30 both land
         // within ±30 degrees.
@@ -170,9 +170,9 @@ public class SeekerCommand : MonoBehaviour
         rot = Quaternion.Euler(0, 0, Random.Range(randomAngleMin, randomAngleMax));
         ball.exitDirection = rot * exitDirection.normalized;
         // Starts at a fraction of top speed: 0.5 × 500 gives 250 along clearDirection.
-        go2.rigidbody.velocity = ball.clearDirection * (ball.maxVelocity * launchVelocity);
-        go2.transform.parent = transform;
-        go2.SetActive(true);
-        spawns.Add(go2);
+        spawn.rigidbody.velocity = ball.clearDirection * (ball.maxVelocity * launchVelocity);
+        spawn.transform.parent = transform;
+        spawn.SetActive(true);
+        spawns.Add(spawn);
     }
 }
