@@ -87,8 +87,8 @@ public class Game3 : GameBase
 		// explosion
 		var burning = Instantiate(Explosion.prefab.gameObject, players[num].transform.position, Quaternion.identity) as GameObject;
 		burning.transform.localScale = Vector3.one * 20f;
-		var script = burning.GetComponent<Explosion>();
-		script.iAmPrefab = false;
+		var explosion = burning.GetComponent<Explosion>();
+		explosion.iAmPrefab = false;
 		PlayerInfo.instances[num].playing = false;
 		// A life is spent while any remain. At zero lives the score is wiped instead.
 		if (PlayerInfo.instances[num].lives > 0)
@@ -160,14 +160,14 @@ public class Game3 : GameBase
 			case Stages.Transition:
 				// pivot players, transition to shmup
 				// normalize to 0 / 1
-				bool firstToFinish = false;
+				bool finished = false;
 				pivotProgress += pivotSpeed * Time.deltaTime;
 				// Progress is clamped at 1 and the rotation is still applied this frame, so the
 				// pivots land exactly on the curve's end value before the stage changes.
 				if (pivotProgress > 1f)
 				{
 					pivotProgress = 1f;
-					firstToFinish = true;
+					finished = true;
 				}
 				foreach (var pivot in playerPivots1)
 				{
@@ -177,7 +177,7 @@ public class Game3 : GameBase
 				{
 					pivot.localRotation = Quaternion.Euler(0f, 0f, pivotType.Evaluate(pivotProgress) * pivotAmount);
 				}
-				if (firstToFinish)
+				if (finished)
 				{
 					stage = Stages.VerticalScroll;
 				}
