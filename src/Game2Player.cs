@@ -91,8 +91,7 @@ public class Game2Player : MonoBehaviour {
 					{
 						currentMesh = meshes.Length-1;
 					}
-					MeshFilter me = myMesh;
-					me.sharedMesh = meshes[currentMesh];
+					myMesh.sharedMesh = meshes[currentMesh];
 					
 					MasterAudio.PlaySoundAndForget("Evolve01");
 				}
@@ -107,8 +106,7 @@ public class Game2Player : MonoBehaviour {
 	public void ResetMesh()
 	{
 		currentMesh = 0;
-		MeshFilter me = myMesh;
-		me.sharedMesh = meshes[currentMesh];
+		myMesh.sharedMesh = meshes[currentMesh];
 	}
 
 	void OnCollisionEnter(Collision collision)
