@@ -70,10 +70,9 @@ public class GameBase : MonoBehaviour
             // Game1, plus 2 more units.
             g2.ball.transform.position = center + goalToStart + goalToStart.normalized * 2;
             Vector3 toMe = (g2.ball.transform.position - winning.transform.position).normalized;
-            Vector3 startUp = Vector3.up.normalized;
             // Both parts are unit length, so the launch speed ranges from 0 to twice ball.speed. A
             // horizontal toMe gives about 1.41 × speed.
-            Vector3 ballDirection = toMe + startUp;
+            Vector3 ballDirection = toMe + Vector3.up;
             Vector3 ballVelocity = ballDirection * g2.ball.speed;
             g2.ball.rigidbody.velocity = ballVelocity;
 
