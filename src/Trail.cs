@@ -126,7 +126,7 @@ public class Trail : MonoBehaviour
 		for( int i = 0; i < vertexCount / 2; i++ ) 
 		{
 			// V runs from 0 to (n-1)/n along the trail. U is 0 on one edge and 1 on the other.
-			meshUVs[i * 2] = Vector2.up * ( float )i / ( float )( vertexCount / 2 );
+			meshUVs[i * 2] = Vector2.up * i / ( vertexCount / 2 );
 			meshUVs[i * 2 + 1] = meshUVs[i * 2] + Vector2.right;
 		}
 
@@ -269,7 +269,7 @@ public class Trail : MonoBehaviour
 			directions[i] = dir;
 			// All cross-sections start at one point with staggered ages (1, 15/16 … 1/16 for 15
 			// sections), so they expire one at a time.
-			ages[i] = 1.0f - ( float)i/( float)positions.Length;
+			ages[i] = 1.0f - ( float)i/positions.Length;
 		}
 
 		// An identity transform lets the stored world positions serve as vertex positions.
