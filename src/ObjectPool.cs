@@ -43,7 +43,6 @@ public class ObjectPool : MonoBehaviour
         go.SetActive(false);
         objects.AddLast(go);
         free.AddLast(go);
-        go.SetActive(false);
         return go;
     }
 
